@@ -1,7 +1,6 @@
 using Domain.bo;
 using System;
 using System.Xml.Serialization;
-using Domain.exceptions;
 
 
 

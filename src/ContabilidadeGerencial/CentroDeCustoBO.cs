@@ -1,0 +1,9 @@
+using Domain.bo;
+
+namespace Domain.ContabilidadeGerencial
+{
+    public class CentroDeCustoBO : BasicBO
+    {
+        public int IdUnidade { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+namespace Domain.ControleAgricola
+{
+    /// <summary>
+    /// The names that PropertyChanged carries, each equal to its property's name.
+    /// </summary>
+    public static class Propriedades
+    {
+        public const string AnoAgricola = "AnoAgricola";
+        public const string IdAnoAgricola = "IdAnoAgricola";
+        public const string IdFazenda = "IdFazenda";
+        public const string IdLocalDeArmazenagem = "IdLocalDeArmazenagem";
+        public const string DataDaAplicacao = "DataDaAplicacao";
+        public const string NomeDoAutor = "NomeDoAutor";
+        public const string DataAtualizacao = "DataAtualizacao";
+        public const string IdFicha = "IdFicha";
+        public const string ItemDeEstoque = "ItemDeEstoque";
+        public const string IdItemDeEstoque = "IdItemDeEstoque";
+        public const string Lavoura = "Lavoura";
+        public const string IdLavoura = "IdLavoura";
+        public const string Dose = "Dose";
+        public const string Area = "Area";
+        public const string QuantidadeTotal = "QuantidadeTotal";
+        public const string ValorTotal = "ValorTotal";
+    }
+}

@@ -1,0 +1,11 @@
+using Domain.bo;
+
+namespace Domain.Estoques
+{
+    public class ItemDeEstoqueBO : BasicBO
+    {
+        public string Nome { get; set; }
+        public int IdUnidade { get; set; }
+        public GrupoDeEstoqueBO GrupoDeEstoque { get; set; }
+    }
+}
