@@ -88,6 +88,11 @@ namespace Tests
             Assert.All(ficha.Aplicacoes, a => Assert.Equal(10, a.IdFicha));
             Assert.Same(repositorio, ficha.Aplicacoes[1].Repositorio);
             Assert.Equal(9, removida.IdFicha);
+
+            // A sheet not yet saved: its applications all still have Id 0.
+            var nova = Assert.Single(new FichaDeAplicacaoDeInsumosFactory().CriaFichas(repositorio, new[] { Movel(1, 1, 10m), Movel(2, 2, 20m) }));
+            nova.Atualiza(dto);
+            Assert.Equal(new[] { "2:15", "1:5" }, nova.Aplicacoes.Select(a => a.IdItemDeEstoque + ":" + a.QuantidadeTotal));
         }
 
         [Fact]

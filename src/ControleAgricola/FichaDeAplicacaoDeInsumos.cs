@@ -187,11 +187,10 @@ namespace Domain.ControleAgricola
             this.NomeDoAutor = fichaDTO.NomeDoAutor;
             this.TimeStamp = fichaDTO.TimeStamp;
 
-            // Applications are indexed by Id before being detached so that ones already on the
-            // sheet are reused and updated in place. Only DTOs with an Id not seen before get a
-            // new Aplicacao. ToDictionary throws if two current applications share an Id, which
-            // can happen when several new unsaved ones all still carry the same Id.
-            var dicApls = Aplicacoes.ToDictionary(a => a.Id);
+            // Saved applications are indexed by Id before being detached so that ones already on
+            // the sheet are reused and updated in place. Unsaved ones all still carry Id 0 and are
+            // left out, so DTOs with Id 0 or an Id not seen before get a new Aplicacao.
+            var dicApls = Aplicacoes.Where(a => a.Id != 0).ToDictionary(a => a.Id);
 
             // Every existing application is unhooked from PropertyChanged and the list is cleared,
             // so any application missing from the DTO is dropped. Each one that is kept is hooked
