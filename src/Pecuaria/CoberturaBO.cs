@@ -18,7 +18,7 @@ namespace Domain.Pecuaria
                 if (_idAnimal == value) return;
 
                 _idAnimal = value;
-                pm(hm.IdAnimal);
+                OnPropertyChanged(NomesDePropriedades.IdAnimal);
             }
         }
 
@@ -32,7 +32,7 @@ namespace Domain.Pecuaria
                 if (_dataDaCobertura.Equals(value)) return;
 
                 _dataDaCobertura = value;
-                pm(hm.DataDaCobertura);
+                OnPropertyChanged(NomesDePropriedades.DataDaCobertura);
             }
         }
 
@@ -47,7 +47,7 @@ namespace Domain.Pecuaria
                 if (String.Equals(_nomeDoTouro, value, StringComparison.Ordinal)) return;
 
                 _nomeDoTouro = value;
-                pm(hm.NomeDoTouro);
+                OnPropertyChanged(NomesDePropriedades.NomeDoTouro);
             }
         }
 
@@ -60,7 +60,7 @@ namespace Domain.Pecuaria
                 if (_idPesagemVacinacao == value) return;
 
                 _idPesagemVacinacao = value;
-                pm(hm.IdPesagemVacinacao);
+                OnPropertyChanged(NomesDePropriedades.IdPesagemVacinacao);
             }
         }
     }

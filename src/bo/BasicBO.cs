@@ -49,8 +49,6 @@ namespace Domain.bo
 
         protected void notificarmudanca(string propriedade) { SetModified(propriedade); }
 
-        protected void pm(string propriedade) { SetModified(propriedade); }
-
         protected void OnPropertyChanged(string propriedade) { SetModified(propriedade); }
     }
 }

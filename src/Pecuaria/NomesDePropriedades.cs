@@ -3,7 +3,7 @@ namespace Domain.Pecuaria
     /// <summary>
     /// The names that PropertyChanged carries, each equal to its property's name.
     /// </summary>
-    public static class hm
+    public static class NomesDePropriedades
     {
         public const string IdAnimal = "IdAnimal";
         public const string DataDaCobertura = "DataDaCobertura";
