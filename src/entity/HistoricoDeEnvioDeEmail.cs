@@ -25,14 +25,13 @@ namespace Domain.entity
             }
             set
             {
-                var entity = this;
                 if (_Id == value)
                 {
                     return;
                 }
                 // The field is set before the notification so handlers read the new value.
                 _Id = value;
-                entity.NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.Id);
+                NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.Id);
             }
         }
 
@@ -49,7 +48,6 @@ namespace Domain.entity
             }
             set
             {
-                var entity = this;
                 // Arrays compare by reference here, so assigning a new array with the same bytes
                 // still counts as a change and raises the notification. Only the same instance or
                 // two nulls are skipped.
@@ -58,7 +56,7 @@ namespace Domain.entity
                     return;
                 }
                 _TimeStamp = value;
-                entity.NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.TimeStamp);
+                NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.TimeStamp);
             }
         }
         [System.Data.Linq.Mapping.Column]
@@ -70,13 +68,12 @@ namespace Domain.entity
             }
             set
             {
-                var entity = this;
                 if (_IdUsuario == value)
                 {
                     return;
                 }
                 _IdUsuario = value;
-                entity.NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.IdUsuario);
+                NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.IdUsuario);
             }
         }
 
@@ -89,13 +86,12 @@ namespace Domain.entity
             }
             set
             {
-                var entity = this;
                 if (_IdObjeto == value)
                 {
                     return;
                 }
                 _IdObjeto = value;
-                entity.NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.IdObjeto);
+                NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.IdObjeto);
             }
         }
 
@@ -108,7 +104,6 @@ namespace Domain.entity
             }
             set
             {
-                var entity = this;
                 // Ordinal comparison means a change in letter case counts as a change. Null and an
                 // empty string also count as different.
                 if (string.Equals(_NomeDoUsuario, value, StringComparison.Ordinal))
@@ -116,7 +111,7 @@ namespace Domain.entity
                     return;
                 }
                 _NomeDoUsuario = value;
-                entity.NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.NomeDoUsuario);
+                NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.NomeDoUsuario);
             }
         }
 
@@ -129,13 +124,12 @@ namespace Domain.entity
             }
             set
             {
-                var entity = this;
                 if (string.Equals(_Classe, value, StringComparison.Ordinal))
                 {
                     return;
                 }
                 _Classe = value;
-                entity.NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.Classe);
+                NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.Classe);
             }
         }
 
@@ -148,13 +142,12 @@ namespace Domain.entity
             }
             set
             {
-                var entity = this;
                 if (string.Equals(_Email, value, StringComparison.Ordinal))
                 {
                     return;
                 }
                 _Email = value;
-                entity.NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.Email);
+                NotifyPropertyChanged(HistoricoDeEnvioDeEmailFields.Email);
             }
         }
     }
